@@ -1,0 +1,42 @@
+using System;
+using TMPro;
+using UnityEngine;
+
+public class FontSizeSelectorUI : MonoBehaviour
+{
+    public TextMeshProUGUI FontLabel;
+    public TMP_InputField SizeInput;
+
+    public Action OnChange;
+
+    public int SelectedSize;
+
+    public void SetInfo(int size = 18, Action onChange = null)
+    {
+        SelectedSize = size;
+
+        SizeInput.text = SelectedSize.ToString();
+
+        FontLabel.fontSize = (float)SelectedSize;
+
+        OnChange = onChange;
+    }
+
+    public void OnInputChanged()
+    {
+        int newInt = SelectedSize;
+
+        if (int.TryParse(SizeInput.text,out newInt))
+        {
+            SelectedSize = newInt;
+
+            FontLabel.fontSize = (float)SelectedSize;
+
+            OnChange?.Invoke();
+        }
+        else
+        {
+            SizeInput.text = SelectedSize.ToString();
+        }
+    }
+}

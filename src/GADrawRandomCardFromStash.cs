@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+using SimpleJSON;
+using System.Linq;
+
+public class GADrawRandomCardFromStash : GameAction {
+
+    public override string Name {
+        get {
+            return "Draw Random From Stash";
+        }
+    }
+    public override string DisplayName {
+        get {
+            return Name + " Stash:" + (ParamValues.Count > 0 ? ParamValues[0] : " (Name)");
+        }
+    }
+    public override string IconName {
+        get {
+            return "expense";
+        }
+    }
+
+    public override List<string> ExpectingParams {
+        get {
+            List<string> l = new List<string>();
+            l.Add("Stash Name");
+            return l;
+        }
+    }
+
+    public override void Execute(List<string> values) {
+        base.Execute(values);
+
+        if (ParamValues.Count < 1) {
+            return;
+        }
+        if (!ContentPlayer.Instance.CardStashes.ContainsKey(values[0]) || ContentPlayer.Instance.CardStashes[values[0]].Count == 0) {
+            return;
+        }
+        List<Card> cards = ContentPlayer.Instance.CardStashes[values[0]];
+
+        HandUI.LastInstance.DrawCard(cards[Random.Range(0, cards.Count)]);
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
+using TMPro;
+using UnityEngine.EventSystems;
+/// <summary>
+/// List row for one GameCondition. It mirrors the action row but stores a condition.
+/// </summary>
+public class ListObjectGameConditionUI : ListObjectBaseUI
+{
+    public GameCondition CurrentCondition;
+    [SerializeField] Image ActionIcon;
+
+    public void SetInfo(GameCondition action, Action<ListObjectBaseUI> onSelect)
+    {
+        CurrentCondition = action;
+        // An empty IconName falls back to the shared empty icon instead of loading a sprite.
+        ActionIcon.sprite = string.IsNullOrEmpty(action.IconName) ? CORE.Instance.EmptyIcon : ResourcesLoader.Instance.GetSprite(action.IconName);
+        SetInfo(CurrentCondition.Name, onSelect);
+    }
+}
