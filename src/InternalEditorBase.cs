@@ -22,10 +22,12 @@ public class InternalEditorBase : MonoBehaviour
     }
     /// <summary>
     /// This only runs while the panel is shown, since Hide deactivates the object. Escape closes
-    /// the panel and Return confirms it.
+    /// the panel and Return confirms it, unless an action or condition is picked or edited over it.
     /// </summary>
     void Update()
     {
+        if (PickGameActionWindowUI.Instance.gameObject.activeSelf || GameActionEditorUI.Instance.gameObject.activeSelf
+            || PickGameConditionWindowUI.Instance.gameObject.activeSelf || GameConditionEditorUI.Instance.gameObject.activeSelf) { return; }
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             Hide();

@@ -50,7 +50,7 @@ public class PickGameActionWindowUI : PickerBaseUI
             return;
         }
         base.Confirm();
-        OnPick?.Invoke((CurrentSelected as ListObjectGameActionUI).CurrentAction);
+        OnPick?.Invoke((CurrentSelected as ListObjectGameActionUI).CurrentAction.Clone());
     }
 
     /// <summary>

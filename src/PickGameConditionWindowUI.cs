@@ -50,7 +50,7 @@ public class PickGameConditionWindowUI : PickerBaseUI
             return;
         }
         base.Confirm();
-        OnPick?.Invoke((CurrentSelected as ListObjectGameConditionUI).CurrentCondition);
+        OnPick?.Invoke((CurrentSelected as ListObjectGameConditionUI).CurrentCondition.Clone());
     }
 
     /// <summary>
