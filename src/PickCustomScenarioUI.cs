@@ -46,9 +46,9 @@ public class PickCustomScenarioUI : PickerBaseUI
             return;
         }
         CustomScenarioDisplayUI scenarioDisplay=ResourcesLoader.Instance.GetRecycledObject("CustomScenarioDisplayUI").GetComponent<CustomScenarioDisplayUI>();
-        // The empty slot selects null rather than the display itself.
+        // The empty slot holds a null scenario and selects itself like any other entry.
         scenarioDisplay.SetInfo(null,(CustomScenarioDisplayUI display)=>{
-            Instance.Select(null);
+            Instance.Select(display);
         });
         scenarioDisplay.transform.localScale=Vector3.one;
         scenarioDisplay.transform.position=Vector3.zero;

@@ -265,8 +265,9 @@ public class PickerBaseUI : MonoBehaviour
 
             WarningWindowUI.Instance.Show("Rename " + CurrentSelected.Name + " to " + newName + "? (This may break references around the game)", () =>
             {
-                File.WriteAllText(newPath, newContent.ToString());
+                // Deleted first, so a new name equal to the old one keeps the file.
                 File.Delete(oldPath);
+                File.WriteAllText(newPath, newContent.ToString());
 
 
                 Reload();
