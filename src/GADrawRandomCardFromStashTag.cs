@@ -22,7 +22,7 @@ public class GADrawRandomCardFromStashTag : GameAction
         if (ParamValues.Count < 2) return;
         if (!ContentPlayer.Instance.CardStashes.ContainsKey(values[1])) ContentPlayer.Instance.CardStashes.Add(values[1], new List<Card>());
 
-        List<Card> cardsInStash = ContentPlayer.Instance.CardStashes[values[1]];
+        List<Card> cardsInStash = ContentPlayer.Instance.CardStashes[values[1]].FindAll(x => x.Tags.Contains(values[0]));
         if (cardsInStash.Count == 0) return;
         HandUI.LastInstance.DrawCard(cardsInStash[Random.Range(0, cardsInStash.Count)]);
     }
