@@ -184,6 +184,9 @@ public static class Commands
                 case VideoPlayer video:
                     shown.Add("video " + video.url + (video.isLooping ? " (loop)" : "") + (video.isPrepared ? " prepared" : ""));
                     break;
+                case _2DC_ShaderLerpDemo demo when demo.mat != null:
+                    shown.Add("material " + demo.mat.name + " " + demo.variable + " " + demo.mat.GetFloat(demo.variable).ToString("0.###", CultureInfo.InvariantCulture));
+                    break;
                 case AudioSource source when source.isPlaying:
                     shown.Add((source.loop ? "music " : "sound ") + source.clip.name);
                     break;
