@@ -65,7 +65,7 @@ namespace UnityEngine
 
     public enum AudioType
     {
-        UNKNOWN, WAV, OGGVORBIS, MPEG
+        WAV, OGGVORBIS, MPEG
     }
 
     public class AudioClip : Object
@@ -188,7 +188,7 @@ namespace UnityEngine.Networking
     {
         public enum Result
         {
-            InProgress, Success, ConnectionError, ProtocolError, DataProcessingError
+            InProgress, Success, ConnectionError, DataProcessingError
         }
 
         public string url;

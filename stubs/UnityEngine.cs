@@ -58,10 +58,6 @@ namespace UnityEngine
         internal bool ActiveSelf = true;
         private readonly Transform m_Transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;

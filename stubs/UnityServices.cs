@@ -14,8 +14,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Escape, Return, KeypadEnter, Tab, Delete, LeftArrow, RightArrow, UpArrow, DownArrow,
-        KeypadPlus, KeypadMinus, F5, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        Escape, Return, KeypadEnter, Tab, Delete, LeftArrow, RightArrow, KeypadPlus, KeypadMinus, F5, E, N
     }
 
     public static class Input
