@@ -49,14 +49,14 @@ public class CPMainMenuUI : MonoBehaviour
 
     public void NewGame()
     {
-        // The menu is hidden before the scenario count is checked, so it stays hidden even when
-        // the error window is shown.
-        this.gameObject.SetActive(false);
+        // The menu is hidden only once there is a scenario to play, so it stays behind the error
+        // window.
         if (ResourcesLoader.Instance.CustomScenarios.Count == 0)
         {
             WarningWindowUI.Instance.Show("ERROR: No Scenarios To Play!",null,"Confirm",null,"Skip",true);
             return;
         }
+        this.gameObject.SetActive(false);
         // With exactly one scenario, the gallery is skipped and that scenario plays at once.
         if (ResourcesLoader.Instance.CustomScenarios.Count == 1)
         {

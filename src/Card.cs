@@ -70,9 +70,9 @@ public class Card : ISaveFileCompatible {
 
         node["Name"] = Name;
         node["Description"] = Description;
-        node["Icon"] = Icon.name;
-        node["CardTheme"] = CardTheme.name;
-        node["CardBack"] = CardBack.name;
+        node["Icon"] = Icon == null ? "" : Icon.name;
+        node["CardTheme"] = CardTheme == null ? "" : CardTheme.name;
+        node["CardBack"] = CardBack == null ? "" : CardBack.name;
         node["FontIndex"] = FontIndex.ToString();
         node["FontSize"] = FontSize.ToString();
         node["FontColor"] = "#" + ColorUtility.ToHtmlStringRGBA(FontColor);

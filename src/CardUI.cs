@@ -44,6 +44,7 @@ public class CardUI : MonoBehaviour
             if (Input.GetMouseButtonUp(0))
             {
                 Release();
+                return;
             }
 
             inertiaTilt = lastPosition - transform.position;

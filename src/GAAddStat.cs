@@ -31,7 +31,7 @@ public class GAAddStat : GameAction {
                     if (ParamValues.Count == 0) {
                         ParamValues.Add("");
                     }
-                    ParamValues[0] = stat.Name;
+                    ParamValues[0] = stat == null ? "" : stat.Name;
                     onComplete?.Invoke();
 
                 }, "Pick a custom Stat:");
@@ -54,6 +54,7 @@ public class GAAddStat : GameAction {
     public override void Execute(List<string> values) {
         base.Execute(values);
 
-        ContentPlayer.Instance.SetSessionStat(values[0], ContentPlayer.Instance.GetSessionStat(values[0]) +  int.Parse(values[1]));
+        if (!int.TryParse(values[1], out int amount)) return;
+        ContentPlayer.Instance.SetSessionStat(values[0], ContentPlayer.Instance.GetSessionStat(values[0]) +  amount);
     }
 }

@@ -10,7 +10,7 @@ public class GADrawAllTagFromStashs : GameAction
             return "Draw All Tag From Stash";
         }
     }
-    public override string DisplayName { get => Name + " Tag:" + (ParamValues.Count > 0 ? ParamValues[0] : " (Tag) Stash:" + (ParamValues.Count > 1 ? ParamValues[1] : " (Name)")); }
+    public override string DisplayName { get => Name + " Tag:" + (ParamValues.Count > 0 ? ParamValues[0] : " (Tag)") + " Stash:" + (ParamValues.Count > 1 ? ParamValues[1] : " (Name)"); }
     public override string IconName => "expense";
 
     public override List<string> ExpectingParams => new() { "Tag","Stash Name" };

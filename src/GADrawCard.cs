@@ -37,7 +37,7 @@ public class GADrawCard : GameAction {
                     if (ParamValues.Count == 0) {
                         ParamValues.Add("");
                     }
-                    ParamValues[0] = card.Name;
+                    ParamValues[0] = card == null ? "" : card.Name;
                     onComplete?.Invoke();
 
                 }, "Pick a custom card:");

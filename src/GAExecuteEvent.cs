@@ -29,7 +29,7 @@ public class GAExecuteEvent : GameAction
                     if (ParamValues.Count == 0)
                         ParamValues.Add("");
 
-                    ParamValues[0] = gEvent.Name;
+                    ParamValues[0] = gEvent == null ? "" : gEvent.Name;
 
 
                     onComplete?.Invoke();

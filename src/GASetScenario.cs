@@ -36,7 +36,7 @@ public class GASetScenario : GameAction {
                     if (ParamValues.Count == 0) {
                         ParamValues.Add("");
                     }
-                    ParamValues[0] = scenario.Name;
+                    ParamValues[0] = scenario == null ? "" : scenario.Name;
                     onComplete?.Invoke();
 
                 }, "Pick a custom scenario:");

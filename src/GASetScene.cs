@@ -36,7 +36,7 @@ public class GASetScene : GameAction {
                     if (ParamValues.Count == 0) {
                         ParamValues.Add("");
                     }
-                    ParamValues[0] = scene.Name;
+                    ParamValues[0] = scene == null ? "" : scene.Name;
                     onComplete?.Invoke();
 
                 }, "Pick a custom scene:");

@@ -29,7 +29,7 @@ public class GASetStat : GameAction
                     if (ParamValues.Count == 0)
                         ParamValues.Add("");
 
-                    ParamValues[0] = stat.Name;
+                    ParamValues[0] = stat == null ? "" : stat.Name;
                     onComplete?.Invoke();
                 }, "Pick a custom Stat:");
             }));
@@ -42,6 +42,7 @@ public class GASetStat : GameAction
     {
         base.Execute(values);
 
-        ContentPlayer.Instance.SetSessionStat(values[0], int.Parse(values[1]));
+        if (!int.TryParse(values[1], out int value)) return;
+        ContentPlayer.Instance.SetSessionStat(values[0], value);
     }
 }

@@ -86,7 +86,7 @@ public class GCHasStatAbove : GameCondition
     }
     public override string IconName => "checklist";
     public override List<string> ExpectingParams => new() { "Stat", "Above" };
-    public override string DisplayName { get => Name + " Stat:" + (ParamValues.Count > 0 ? ParamValues[0] : " (Name) Value:" + (ParamValues.Count > 1 ? ParamValues[1] : " (Number)")); }
+    public override string DisplayName { get => Name + " Stat:" + (ParamValues.Count > 0 ? ParamValues[0] : " (Name)") + " Value:" + (ParamValues.Count > 1 ? ParamValues[1] : " (Number)"); }
     public override List<Action<Action>> PickButtonActions
     {
         get
@@ -101,7 +101,7 @@ public class GCHasStatAbove : GameCondition
                     if (ParamValues.Count == 0)
                         ParamValues.Add("");
 
-                    ParamValues[0] = stat.Name;
+                    ParamValues[0] = stat == null ? "" : stat.Name;
                     onComplete?.Invoke();
                 }, "Pick a custom Stat:");
             }));
@@ -112,7 +112,7 @@ public class GCHasStatAbove : GameCondition
 
     public override bool IsValid(List<string> values)
     {
-        if (ContentPlayer.Instance.GetSessionStat(values[0]) > int.Parse(values[1]))
+        if (int.TryParse(values[1], out int above) && ContentPlayer.Instance.GetSessionStat(values[0]) > above)
             return base.IsValid(values);
 
         return !base.IsValid(values);
@@ -129,7 +129,7 @@ public class GCHasStatEquals : GameCondition
         }
     }
     public override string IconName => "checklist";
-    public override string DisplayName { get => Name + " Stat:" + (ParamValues.Count > 0 ? ParamValues[0] : " (Name) Value:" + (ParamValues.Count > 1 ? ParamValues[1] : " (Number)"));}
+    public override string DisplayName { get => Name + " Stat:" + (ParamValues.Count > 0 ? ParamValues[0] : " (Name)") + " Value:" + (ParamValues.Count > 1 ? ParamValues[1] : " (Number)");}
     public override List<string> ExpectingParams => new() { "Stat", "Equals To" };
 
     public override List<Action<Action>> PickButtonActions
@@ -146,7 +146,7 @@ public class GCHasStatEquals : GameCondition
                     if (ParamValues.Count == 0)
                         ParamValues.Add("");
 
-                    ParamValues[0] = stat.Name;
+                    ParamValues[0] = stat == null ? "" : stat.Name;
                     onComplete?.Invoke();
                 }, "Pick a custom Stat:");
             }));
@@ -157,7 +157,7 @@ public class GCHasStatEquals : GameCondition
 
     public override bool IsValid(List<string> values)
     {
-        if (ContentPlayer.Instance.GetSessionStat(values[0]) == int.Parse(values[1]))
+        if (int.TryParse(values[1], out int value) && ContentPlayer.Instance.GetSessionStat(values[0]) == value)
             return base.IsValid(values);
 
         return !base.IsValid(values);
@@ -174,7 +174,7 @@ public class GCHasStatBelow : GameCondition
         }
     }
     public override string IconName => "checklist";
-    public override string DisplayName { get => Name + " Stat:" + (ParamValues.Count > 0 ? ParamValues[0] : " (Name) Value:" + (ParamValues.Count > 1 ? ParamValues[1] : " (Number)")); }
+    public override string DisplayName { get => Name + " Stat:" + (ParamValues.Count > 0 ? ParamValues[0] : " (Name)") + " Value:" + (ParamValues.Count > 1 ? ParamValues[1] : " (Number)"); }
     public override List<string> ExpectingParams => new() { "Stat", "Below  To" };
 
     public override List<Action<Action>> PickButtonActions
@@ -191,7 +191,7 @@ public class GCHasStatBelow : GameCondition
                     if (ParamValues.Count == 0)
                         ParamValues.Add("");
 
-                    ParamValues[0] = stat.Name;
+                    ParamValues[0] = stat == null ? "" : stat.Name;
 
                     onComplete?.Invoke();
                 }, "Pick a custom Stat:");
@@ -203,7 +203,7 @@ public class GCHasStatBelow : GameCondition
 
     public override bool IsValid(List<string> values)
     {
-        if (ContentPlayer.Instance.GetSessionStat(values[0]) < int.Parse(values[1]))
+        if (int.TryParse(values[1], out int below) && ContentPlayer.Instance.GetSessionStat(values[0]) < below)
             return base.IsValid(values);
 
         return !base.IsValid(values);
@@ -256,7 +256,7 @@ public class GCIsCardInStash : GameCondition
         get { return "Has Card In Stash "; }
     }
     public override string IconName => "checklist";
-    public override string DisplayName { get => Name + " Card:" + (ParamValues.Count > 0 ? ParamValues[0] : " (Name) Stash:" + (ParamValues.Count > 1 ? ParamValues[1] : " (Name)"));}
+    public override string DisplayName { get => Name + " Card:" + (ParamValues.Count > 0 ? ParamValues[0] : " (Name)") + " Stash:" + (ParamValues.Count > 1 ? ParamValues[1] : " (Name)");}
     public override List<string> ExpectingParams => new() { "Card", "Stash" };
 
     public override List<Action<Action>> PickButtonActions
@@ -273,7 +273,7 @@ public class GCIsCardInStash : GameCondition
                     if (ParamValues.Count == 0)
                         ParamValues.Add("");
 
-                    ParamValues[0] = card.Name;
+                    ParamValues[0] = card == null ? "" : card.Name;
                     onComplete?.Invoke();
                 }, "Pick a custom card:");
             }));
@@ -316,7 +316,7 @@ public class GCIsCardInHand : GameCondition
                     if (ParamValues.Count == 0)
                         ParamValues.Add("");
 
-                    ParamValues[0] = card.Name;
+                    ParamValues[0] = card == null ? "" : card.Name;
                     onComplete?.Invoke();
                 }, "Pick a custom card:");
             }));

@@ -29,7 +29,8 @@ public class GameConditionEditorUI : InternalEditorBase
             if (ParameterContainer.childCount == 0)
                 return;
 
-            int childIndex = 0;
+            // With no field selected, Tab goes to the first.
+            int childIndex = -1;
 
             if (EventSystem.current.currentSelectedGameObject?.GetComponent<TMP_InputField>() != null)
             {

@@ -21,6 +21,7 @@ public class GameEvent : ISaveFileCompatible
     {
         Name = node["Name"];
 
+        Tags.Clear();
         for (int i = 0; i < node["Tags"].Count; i++)
             Tags.Add(node["Tags"][i]);
 

@@ -69,6 +69,7 @@ public class GameScene : ISaveFileCompatible
             FontSize = 18;
         }
 
+        Tags.Clear();
         for (int i = 0; i < node["Tags"].Count; i++)
         {
             Tags.Add(node["Tags"][i].Value);

@@ -72,7 +72,7 @@ public class GameStat : ISaveFileCompatible
         {
             ["Name"] = Name,
             ["Description"] = Description,
-            ["Icon"] = Icon.name,
+            ["Icon"] = Icon == null ? "" : Icon.name,
             ["Cap"]=Cap.ToString(),
             ["GainSound"] = GainSound == null?"": GainSound.name,
             ["LoseSound"] = LoseSound==null?"":LoseSound.name,

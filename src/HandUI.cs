@@ -24,9 +24,9 @@ public class HandUI : MonoBehaviour
         for (int i=0;i<Container.childCount;i++)
         {
             Transform cardTransform=Container.GetChild(i).transform;
-            // This is the card's position along the fan, from 0 to 1. With four cards the rates
-            // are 0, 0.25, 0.5 and 0.75.
-            float childRate=(float)i/(float)Container.childCount+(1/Container.childCount);
+            // This is the card's position along the fan, from 0 to 1, at the middle of its share.
+            // With four cards the rates are 0.125, 0.375, 0.625 and 0.875; a lone card sits at 0.5.
+            float childRate=(float)i/(float)Container.childCount+(0.5f/Container.childCount);
             Vector3 targetPosition=Vector3.Lerp(leftBorder.position,new Vector3(rightBorder.position.x,leftBorder.position.y,leftBorder.position.z),childRate);
             if(childRate<0.5f)
             {

@@ -37,6 +37,7 @@ public class PickCustomCardUI : PickerBaseUI
             displayCustomCard.transform.SetParent(Container,false);
         }
         ConfirmButton.interactable=OnPick!=null;
+        RefreshZoomLevel();
     }
     public override void GenerateEmptySlot()
     {
@@ -87,10 +88,13 @@ public class PickCustomCardUI : PickerBaseUI
         (Card card)=>
         {
             string jSON=card.ToJSON().ToString();
-            // The old file is deleted first so a renamed card leaves no stale copy. If the name is
-            // unchanged, the same path is simply rewritten.
-            File.Delete(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//Cards//"+previousName+".json");
+            // The new file is written first and the old one is deleted only when the name changed,
+            // so a failed write loses nothing and a renamed card leaves no stale copy.
             File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//Cards//"+card.Name+".json",jSON);
+            if (previousName!=card.Name)
+            {
+                File.Delete(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//Cards//"+previousName+".json");
+            }
             Show(OnPick,Label.text);
             Reload();
         }

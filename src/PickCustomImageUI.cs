@@ -29,6 +29,7 @@ public class PickCustomImageUI : PickerBaseUI
             displayImageUI.transform.SetParent(Container,false);
         }
         ConfirmButton.interactable=OnPick!=null;
+        RefreshZoomLevel();
     }
     public override void GenerateEmptySlot()
     {

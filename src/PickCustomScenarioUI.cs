@@ -38,6 +38,7 @@ public class PickCustomScenarioUI : PickerBaseUI
             scenarioDisplay.transform.SetParent(Container,false);
         }
         ConfirmButton.interactable=OnPick!=null;
+        RefreshZoomLevel();
     }
     public override void GenerateEmptySlot()
     {
@@ -108,10 +109,13 @@ public class PickCustomScenarioUI : PickerBaseUI
         (Scenario scenario)=>
         {
             string jSON=scenario.ToJSON().ToString();
-            // The old file is deleted first so a rename leaves no stale file. An unchanged name
-            // just rewrites the same path.
-            File.Delete(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+previousName+".json");
+            // The new file is written first and the old one is deleted only when the name changed,
+            // so a failed write loses nothing and a rename leaves no stale file.
             File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+scenario.Name+".json",jSON);
+            if (previousName!=scenario.Name)
+            {
+                File.Delete(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+previousName+".json");
+            }
             Show(OnPick,Label.text);
             Reload();
         }

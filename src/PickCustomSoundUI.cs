@@ -30,6 +30,7 @@ public class PickCustomSoundUI : PickerBaseUI
             displaySoundUI.transform.SetParent(Container,false);
         }
         ConfirmButton.interactable=OnPick!=null;
+        RefreshZoomLevel();
     }
     public override void GenerateEmptySlot()
     {

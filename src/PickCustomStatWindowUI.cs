@@ -34,6 +34,7 @@ public class PickCustomStatWindowUI : PickerBaseUI
             display.transform.SetParent(Container,false);
         }
         ConfirmButton.interactable=OnPick!=null;
+        RefreshZoomLevel();
     }
     public override void GenerateEmptySlot()
     {
@@ -85,10 +86,13 @@ public class PickCustomStatWindowUI : PickerBaseUI
         (GameStat gameStat)=>
         {
             string jSON=gameStat.ToJSON().ToString();
-            // The old file is deleted first so a rename leaves no stale file. With the name
-            // unchanged, the same path is rewritten.
-            File.Delete(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+previousName+".json");
+            // The new file is written first and the old one is deleted only when the name changed,
+            // so a failed write loses nothing and a rename leaves no stale file.
             File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+gameStat.Name+".json",jSON);
+            if (previousName!=gameStat.Name)
+            {
+                File.Delete(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+previousName+".json");
+            }
             Show(OnPick,Label.text);
             Reload();
         }

@@ -46,6 +46,7 @@ public class PickEventWindowUI : PickerBaseUI
         }
 
         ConfirmButton.interactable = OnPick != null;
+        RefreshZoomLevel();
 
     }
 
@@ -107,8 +108,12 @@ public class PickEventWindowUI : PickerBaseUI
         string previousName = ((CustomGameEventDisplayUI)CurrentSelected).CurrentEvent.Name;
         GameEventEditor.Instance.Show(((CustomGameEventDisplayUI)CurrentSelected).CurrentEvent, (GameEvent gameEvent) => {
             string json = gameEvent.ToJSON().ToString();
-            File.Delete(Application.dataPath + "//" + ResourcesLoader.Instance.ContentFolderPath + "//" + ContentPath + "//" + previousName + ".json");
+            // Written first, so a failed write keeps the old file.
             File.WriteAllText(Application.dataPath + "//" + ResourcesLoader.Instance.ContentFolderPath + "//" + ContentPath + "//" + gameEvent.Name + ".json", json);
+            if (previousName != gameEvent.Name)
+            {
+                File.Delete(Application.dataPath + "//" + ResourcesLoader.Instance.ContentFolderPath + "//" + ContentPath + "//" + previousName + ".json");
+            }
             Show(OnPick, Label.text);
             Reload();
 

@@ -36,6 +36,7 @@ public class PickGameActionWindowUI : PickerBaseUI
         }
 
         ConfirmButton.interactable = OnPick != null;
+        RefreshZoomLevel();
 
     }
 
@@ -52,6 +53,11 @@ public class PickGameActionWindowUI : PickerBaseUI
         base.Confirm();
         OnPick?.Invoke((CurrentSelected as ListObjectGameActionUI).CurrentAction.Clone());
     }
+
+    /// <summary>
+    /// The built-in actions have no files, so Delete removes nothing.
+    /// </summary>
+    public override void RemoveSelected() { }
 
     /// <summary>
     /// Only rebuilds the list, reusing the last callback and title.

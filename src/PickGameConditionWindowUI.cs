@@ -36,6 +36,7 @@ public class PickGameConditionWindowUI : PickerBaseUI
         }
 
         ConfirmButton.interactable = OnPick != null;
+        RefreshZoomLevel();
 
     }
 
@@ -52,6 +53,11 @@ public class PickGameConditionWindowUI : PickerBaseUI
         base.Confirm();
         OnPick?.Invoke((CurrentSelected as ListObjectGameConditionUI).CurrentCondition.Clone());
     }
+
+    /// <summary>
+    /// The built-in conditions have no files, so Delete removes nothing.
+    /// </summary>
+    public override void RemoveSelected() { }
 
     /// <summary>
     /// Only rebuilds the list, reusing the last callback and title.

@@ -121,12 +121,17 @@ public class PickerBaseUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears any earlier slots before the subclass adds new ones, so every Show rebuilds the list
-    /// from scratch.
+    /// Clears any earlier slots and the selection before the subclass adds new ones, so every Show
+    /// rebuilds the list from scratch.
     /// </summary>
     public virtual void Show(string title = "Pick a custom item:")
     {
         gameObject.SetActive(true);
+        if (CurrentSelected != null)
+        {
+            CurrentSelected.SetDeselected();
+        }
+        CurrentSelected = null;
         ClearContainer();
         Label.text = title;
     }
@@ -265,9 +270,13 @@ public class PickerBaseUI : MonoBehaviour
 
             WarningWindowUI.Instance.Show("Rename " + CurrentSelected.Name + " to " + newName + "? (This may break references around the game)", () =>
             {
-                // Deleted first, so a new name equal to the old one keeps the file.
-                File.Delete(oldPath);
+                // Written first, and the old file deleted only under another name, so a failed write
+                // or a new name equal to the old one keeps the file.
                 File.WriteAllText(newPath, newContent.ToString());
+                if (newPath != oldPath)
+                {
+                    File.Delete(oldPath);
+                }
 
 
                 Reload();

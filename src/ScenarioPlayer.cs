@@ -60,8 +60,12 @@ public class ScenarioPlayer : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A missing scene, such as a start, win or lose scene left empty, keeps the current one.
+    /// </summary>
     public void SetScene(GameScene scene)
     {
+        if (scene == null) { return; }
         CurrentScene = scene;
         // A video is used only when it exists and has a non-empty path. Otherwise the player
         // object is hidden.

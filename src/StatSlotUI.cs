@@ -21,6 +21,11 @@ public class StatSlotUI : MonoBehaviour
     GameStat CurrentStat;
     public void SetInfo(GameStat stat)
     {
+        // The earlier stat's changes no longer reach this slot.
+        if (CurrentStat != null)
+        {
+            CORE.Instance.UnsubscribeFromEvent("StatChanged_" + CurrentStat.Name, RefreshValue);
+        }
         CurrentStat = stat;
 
         // A null stat leaves the labels showing whatever they held before.

@@ -70,17 +70,17 @@ public class WarningWindowUI : MonoBehaviour
     }
 
     /// <summary>
-    /// The callback runs before the dialog hides.
+    /// The dialog hides before the callback runs, so the callback may show it again.
     /// </summary>
     public void Accept()
     {
-        AcceptAction?.Invoke();
         Hide();
+        AcceptAction?.Invoke();
     }
 
     public void AdditionalButtonInteraction()
     {
-        AdditionalAction?.Invoke();
         Hide();
+        AdditionalAction?.Invoke();
     }
 }

@@ -40,8 +40,12 @@ public class EditorTests
 
         // Add Stat; its Stat field has a pick button that opens the stat picker (empty slot, Gold, Health).
         Run(scene, "click PickGameActionWindowUI/Container/1", "key Return",
-            "click GameActionEditorUI/ParameterContainer/0", "click PickCustomStatWindowUI/Container/2", "call PickCustomStatWindowUI Confirm");
+            "click GameActionEditorUI/ParameterContainer/0", "click PickCustomStatWindowUI/Container/0", "call PickCustomStatWindowUI Confirm");
+        Run(scene, "click GameActionEditorUI/ParameterContainer/0", "click PickCustomStatWindowUI/Container/2", "call PickCustomStatWindowUI Confirm");
         Assert.Equal("Health", Field("GameActionEditorUI/ParameterContainer/0/InputField"));
+        // With no field selected Tab goes to the first field, then on to the next.
+        Run(scene, "key Tab");
+        Assert.Same(Find("GameActionEditorUI/ParameterContainer/0/InputField"), EventSystem.current.currentSelectedGameObject);
         Run(scene, "key Tab");
         Assert.Same(Find("GameActionEditorUI/ParameterContainer/1/InputField"), EventSystem.current.currentSelectedGameObject);
         Run(scene, "type GameActionEditorUI/ParameterContainer/1/InputField 2", "key Return");

@@ -102,6 +102,27 @@ public class PickerTests
     }
 
     [Fact]
+    public void DuplicateWritesAnEntryWhosePictureIsMissing()
+    {
+        using TestScene scene = new TestScene(prepare: content =>
+        {
+            foreach (string file in new[] { "Stats/Gold.json", "Cards/Gold Coin.json" })
+            {
+                string path = Path.Combine(content, file);
+                File.WriteAllText(path, File.ReadAllText(path).Replace("\"gold-icon\"", "\"lost\"").Replace("\"card-gold-coin\"", "\"lost\""));
+            }
+        });
+        foreach (string picker in new[] { "PickCustomStatWindowUI", "PickCustomCardUI" })
+        {
+            scene.Run("call " + picker + " Show");
+            scene.Run("click " + picker + "/Container/0");
+            Assert.Equal("", scene.Run("call " + picker + " DuplicateSelected"));
+        }
+        Assert.Equal("", JSON.Parse(File.ReadAllText(Path.Combine(scene.Content, "Stats", "Copy of Gold.json")))["Icon"].Value);
+        Assert.Equal("", JSON.Parse(File.ReadAllText(CardFile(scene, "Copy of Gold Coin")))["Icon"].Value);
+    }
+
+    [Fact]
     public void EditRewritesTheSelectedEntryAndAChangedNameLeavesNoOldFile()
     {
         using TestScene scene = new TestScene();
@@ -153,6 +174,32 @@ public class PickerTests
     }
 
     [Fact]
+    public void ARenameOrEditWhoseFileCannotBeWrittenKeepsTheOldFile()
+    {
+        using TestScene scene = new TestScene();
+        scene.Run("call PickCustomCardUI Show");
+        scene.Run("click PickCustomCardUI/Container/0");
+        scene.Run("call PickCustomCardUI RenameSelected");
+        scene.Run("type TextInputWindowUI/InputField Vault/Ruby");
+        scene.Run("call TextInputWindowUI Confirm");
+        Assert.Contains("Could not find a part of the path", scene.Run("call WarningWindowUI Accept"));
+        Assert.True(File.Exists(CardFile(scene, "Gold Coin")));
+
+        // As in the edit test above, the name changes on the edited entry itself.
+        scene.Run("key E");
+        ((CustomCardDisplayUI)PickCustomCardUI.Instance.CurrentSelected).CurrentCard.Name = "Vault/Gold Piece";
+        Assert.Contains("Could not find a part of the path", scene.Run("call CardEditor Confirm"));
+        Assert.True(File.Exists(CardFile(scene, "Gold Coin")));
+
+        scene.Run("call PickCustomScenarioUI Show");
+        scene.Run("click PickCustomScenarioUI/Container/0");
+        scene.Run("key E");
+        ((CustomScenarioDisplayUI)PickCustomScenarioUI.Instance.CurrentSelected).CurrentScenario.Name = "Vault/The Cave";
+        Assert.Contains("Could not find a part of the path", scene.Run("call ScenarioEditor Confirm"));
+        Assert.True(File.Exists(Path.Combine(scene.Content, "Scenarios", "The Cave.json")));
+    }
+
+    [Fact]
     public void F5ReloadsTheListFromDisk()
     {
         using TestScene scene = new TestScene();
@@ -201,9 +248,27 @@ public class PickerTests
         Assert.Equal("Gold Coin", picked.Name);
         Assert.False(PickCustomCardUI.Instance.gameObject.activeSelf);
 
-        scene.Run("call PickCustomCardUI Show");
+        // Shown again, Return has nothing to confirm until an entry is picked.
+        picked = null;
+        PickCustomCardUI.Instance.Show(card => picked = card);
+        scene.Run("key Return");
+        Assert.Null(picked);
         scene.Run("key Escape");
         Assert.False(PickCustomCardUI.Instance.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void DeleteInTheActionAndConditionPickersRemovesNoFile()
+    {
+        using TestScene scene = new TestScene(prepare: content => File.Copy(Path.Combine(content, "Scenarios", "The Cave.json"), Path.Combine(content, "Scenarios", ".json")));
+        PickGameActionWindowUI.Instance.Show(action => { });
+        PickGameConditionWindowUI.Instance.Show(condition => { });
+        scene.Run("click PickGameActionWindowUI/Container/0");
+        scene.Run("click PickGameConditionWindowUI/Container/0");
+        scene.Run("key Delete");
+        Assert.False(WarningWindowUI.Instance.gameObject.activeSelf);
+        scene.Run("call WarningWindowUI Accept");
+        Assert.True(File.Exists(Path.Combine(scene.Content, "Scenarios", ".json")));
     }
 
     [Fact]

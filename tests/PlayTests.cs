@@ -84,6 +84,17 @@ public class PlayTests
     }
 
     [Fact]
+    public void AScenarioWhoseScenesAreLeftEmptyKeepsTheCurrentScene()
+    {
+        using TestScene scene = Game("", dir => Put(dir, "Scenarios", "Void", "{\"Name\":\"Void\",\"IsStartLocked\":\"False\",\"StartScene\":\"\",\"WinScene\":\"\",\"LoseScene\":\"\"}"));
+        Assert.Equal("", scene.Run("click ScenarioGallery/Container/1"));
+        Assert.Equal("Void", ScenarioPlayer.Instance.CurrentScenario.Name);
+        Enter("Cellar");
+        Assert.Equal("", scene.Run("call ScenarioPlayer Win") + scene.Run("call ScenarioPlayer Lose"));
+        Assert.Equal("Cellar", ScenarioPlayer.Instance.CurrentScene.Name);
+    }
+
+    [Fact]
     public void StatAndRuleActionsChangeTheSession()
     {
         using TestScene scene = Game(string.Join(",", A("Add Stat", "Gold", "4"), A("Add Stat", "Gold", "3"), A("Set Stat", "Health", "9"),
@@ -94,6 +105,22 @@ public class PlayTests
 
         Enter("Spend");
         Assert.Equal("False", scene.Run("call ContentPlayer HasSessionRule Rich").Trim());
+    }
+
+    [Fact]
+    public void AStatValueThatIsNoNumberChangesNothingAndTheActionsAfterItRun()
+    {
+        string[] sides = { "Above", "Equal", "Below" };
+        using TestScene scene = Game(string.Join(",", A("Set Stat", "Gold", "2"), A("Set Stat", "Gold", ""), A("Add Stat", "Gold", "lots"))
+            + "," + string.Join(",", sides.Select(e => A("Execute Event", e))) + "," + A("Add Session Rule", "Done"), dir =>
+        {
+            foreach (string side in sides)
+            {
+                EventFile(dir, side, new[] { C(false, "Has Stat " + side + " ", "Gold", "") });
+            }
+        });
+        Assert.Equal(2, ContentPlayer.Instance.GetSessionStat("Gold"));
+        Assert.Equal("Done", Fired(sides.Append("Done").ToArray()));
     }
 
     [Fact]
@@ -183,8 +210,8 @@ public class PlayTests
     {
         using TestScene scene = Game(string.Join(",", A("Draw Card", "Coin"), A("Draw Card", "Gem"), A("Draw Card", "Key")));
         scene.Run("frames 100");
-        // Borders at (-300,-300) and x 300 in the world; rates 0, 1/3, 2/3; 40 high at the middle.
-        float[] x = { -300, -100, 100 }, y = { -300, -300 + 40 * 20 / 27f, -300 + 40 * 20 / 27f }, tilt = { 30, 10, -10 };
+        // Borders at (-300,-300) and x 300 in the world; rates 1/6, 1/2, 5/6; 40 high at the middle.
+        float[] x = { -200, 0, 200 }, y = { -300 + 40 * 7 / 27f, -260, -300 + 40 * 7 / 27f }, tilt = { 20, 0, -20 };
         CardUI[] slots = Slots().ToArray();
         for (int i = 0; i < 3; i++)
         {
@@ -234,6 +261,14 @@ public class PlayTests
         Assert.Equal("Gold gold-icon 3", row(0));
         Enter("Hurt");
         Assert.Equal(("Gold gold-icon 3", "Health health-icon 7"), (row(0), row(1)));
+
+        // Gold deleted in the editor: the bar is built again and Gold's row no longer follows it.
+        File.Delete(Path.Combine(scene.Content, "Stats", "Gold.json"));
+        scene.Run("call PickCustomStatWindowUI Reload");
+        scene.Run("call StatsContainerUI SetActive false");
+        scene.Run("call StatsContainerUI SetActive true");
+        Enter("Earn");
+        Assert.Equal(6, ContentPlayer.Instance.GetSessionStat("Gold"));
     }
 
     [Fact]

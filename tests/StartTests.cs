@@ -42,7 +42,8 @@ public class StartTests
         scene.Run("call CPMainMenuUI NewGame");
         string shown = scene.Run("show");
 
-        Assert.DoesNotContain("CPMainMenuUI", shown);
+        // With no scenario the menu stays behind the warning.
+        Assert.Equal(scenarios == 0, shown.Contains("CPMainMenuUI"));
         if (scenarios == 0)
         {
             Assert.Contains("Description: \"ERROR: No Scenarios To Play!\"", shown);
