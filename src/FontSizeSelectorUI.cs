@@ -24,11 +24,11 @@ public class FontSizeSelectorUI : MonoBehaviour
 
     public void OnInputChanged()
     {
-        int newInt = SelectedSize;
+        int newSize = SelectedSize;
 
-        if (int.TryParse(SizeInput.text,out newInt))
+        if (int.TryParse(SizeInput.text,out newSize))
         {
-            SelectedSize = newInt;
+            SelectedSize = newSize;
 
             FontLabel.fontSize = (float)SelectedSize;
 

@@ -45,6 +45,6 @@ public class GAExecuteEvent : GameAction
 
         GameEvent evt = ResourcesLoader.Instance.GetEvent(values[0]);
         if (evt.IsValid())
-           evt.OnStartActions.ForEach(X => X.Execute());
+           evt.OnStartActions.ForEach(x => x.Execute());
     }
 }

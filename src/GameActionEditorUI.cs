@@ -72,7 +72,7 @@ public class GameActionEditorUI : InternalEditorBase
 
         CORE.ClearContainer(ParameterContainer);
 
-        for (int ii = 0; ii < CurrentGameAction.ExpectingParams.Count; ii++)
+        for (int i = 0; i < CurrentGameAction.ExpectingParams.Count; i++)
         {
             InputPickableListObjectUI paramObj = ResourcesLoader.Instance.GetRecycledObject("InputPickableListObjectUI").GetComponent<InputPickableListObjectUI>();
 
@@ -82,26 +82,26 @@ public class GameActionEditorUI : InternalEditorBase
 
             paramObj.transform.position = Vector3.zero;
 
-            paramObj.InputField.text = CurrentGameAction.ParamValues.Count > ii ? CurrentGameAction.ParamValues[ii] : "";
+            paramObj.InputField.text = CurrentGameAction.ParamValues.Count > i ? CurrentGameAction.ParamValues[i] : "";
 
-            if (CurrentGameAction.PickButtonActions.Count > ii)
+            if (CurrentGameAction.PickButtonActions.Count > i)
             {
-                int finalI = ii;
+                int paramIndex = i;
 
-                paramObj.SetInfo(CurrentGameAction.ExpectingParams[ii], (obj) =>
+                paramObj.SetInfo(CurrentGameAction.ExpectingParams[i], (obj) =>
                 {
                     paramObj.InputField.Select();
                 }, () =>
                 {
-                    CurrentGameAction.PickButtonActions[finalI].Invoke(() =>
+                    CurrentGameAction.PickButtonActions[paramIndex].Invoke(() =>
                     {
-                        paramObj.InputField.text = CurrentGameAction.ParamValues.Count > finalI ? CurrentGameAction.ParamValues[finalI] : "";
+                        paramObj.InputField.text = CurrentGameAction.ParamValues.Count > paramIndex ? CurrentGameAction.ParamValues[paramIndex] : "";
                     });
                 });
             }
             else
             {
-                paramObj.SetInfo(CurrentGameAction.ExpectingParams[ii], (obj) =>
+                paramObj.SetInfo(CurrentGameAction.ExpectingParams[i], (obj) =>
                 {
                     paramObj.InputField.Select();
                 }, null);
@@ -113,9 +113,9 @@ public class GameActionEditorUI : InternalEditorBase
     {
         CurrentGameAction.ParamValues.Clear();
 
-        for (int ii = 0; ii < ParameterContainer.childCount; ii++)
+        for (int i = 0; i < ParameterContainer.childCount; i++)
         {
-            CurrentGameAction.ParamValues.Add(ParameterContainer.GetChild(ii).GetComponent<InputPickableListObjectUI>().InputField.text);
+            CurrentGameAction.ParamValues.Add(ParameterContainer.GetChild(i).GetComponent<InputPickableListObjectUI>().InputField.text);
         }
 
         OnComplete?.Invoke(CurrentGameAction);

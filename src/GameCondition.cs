@@ -44,18 +44,18 @@ public class GameCondition : ISaveFileCompatible
     }
     public virtual JSONNode ToJSON()
     {
-        JSONNode generator = new JSONClass();
+        JSONNode node = new JSONClass();
 
-        generator["Name"] = Name;
-        generator["Reverse"] = Reverse.ToString();
+        node["Name"] = Name;
+        node["Reverse"] = Reverse.ToString();
 
         for (int i = 0; i < ExpectingParams.Count; i++)
-            generator["Parameters"][i] = ExpectingParams[i];
+            node["Parameters"][i] = ExpectingParams[i];
 
         for (int i = 0; i < ParamValues.Count; i++)
-            generator["ParamValues"][i] = ParamValues[i];
+            node["ParamValues"][i] = ParamValues[i];
 
-        return generator;
+        return node;
     }
 
 

@@ -71,7 +71,7 @@ public class GameConditionEditorUI : InternalEditorBase
 
         CORE.ClearContainer(ParameterContainer);
 
-        for (int ii = 0; ii < CurrentGameCondition.ExpectingParams.Count; ii++)
+        for (int i = 0; i < CurrentGameCondition.ExpectingParams.Count; i++)
         {
             InputPickableListObjectUI paramObj = ResourcesLoader.Instance.GetRecycledObject("InputPickableListObjectUI").GetComponent<InputPickableListObjectUI>();
 
@@ -81,26 +81,26 @@ public class GameConditionEditorUI : InternalEditorBase
 
             paramObj.transform.position = Vector3.zero;
 
-            paramObj.InputField.text = CurrentGameCondition.ParamValues.Count > ii ? CurrentGameCondition.ParamValues[ii] : "";
+            paramObj.InputField.text = CurrentGameCondition.ParamValues.Count > i ? CurrentGameCondition.ParamValues[i] : "";
 
-            if (CurrentGameCondition.PickButtonActions.Count > ii)
+            if (CurrentGameCondition.PickButtonActions.Count > i)
             {
-                int finalI = ii;
+                int paramIndex = i;
 
-                paramObj.SetInfo(CurrentGameCondition.ExpectingParams[ii], (obj) =>
+                paramObj.SetInfo(CurrentGameCondition.ExpectingParams[i], (obj) =>
                 {
                     paramObj.InputField.Select();
                 }, () =>
                 {
-                    CurrentGameCondition.PickButtonActions[finalI].Invoke(() =>
+                    CurrentGameCondition.PickButtonActions[paramIndex].Invoke(() =>
                     {
-                        paramObj.InputField.text = CurrentGameCondition.ParamValues.Count > finalI ? CurrentGameCondition.ParamValues[finalI] : "";
+                        paramObj.InputField.text = CurrentGameCondition.ParamValues.Count > paramIndex ? CurrentGameCondition.ParamValues[paramIndex] : "";
                     });
                 });
             }
             else
             {
-                paramObj.SetInfo(CurrentGameCondition.ExpectingParams[ii], (obj) =>
+                paramObj.SetInfo(CurrentGameCondition.ExpectingParams[i], (obj) =>
                 {
                     paramObj.InputField.Select();
                 }, null);
@@ -112,9 +112,9 @@ public class GameConditionEditorUI : InternalEditorBase
     {
         CurrentGameCondition.ParamValues.Clear();
 
-        for (int ii = 0; ii < ParameterContainer.childCount; ii++)
+        for (int i = 0; i < ParameterContainer.childCount; i++)
         {
-            CurrentGameCondition.ParamValues.Add(ParameterContainer.GetChild(ii).GetComponent<InputPickableListObjectUI>().InputField.text);
+            CurrentGameCondition.ParamValues.Add(ParameterContainer.GetChild(i).GetComponent<InputPickableListObjectUI>().InputField.text);
         }
 
         OnComplete?.Invoke(CurrentGameCondition);

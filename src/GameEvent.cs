@@ -82,18 +82,18 @@ public class GameEvent : ISaveFileCompatible
 
     public JSONNode ToJSON()
     {
-        JSONNode generator = new JSONClass();
+        JSONNode node = new JSONClass();
 
-        generator["Name"] = Name;
+        node["Name"] = Name;
 
         for (int i = 0; i < Tags.Count; i++)
-            generator["Tags"][i] = Tags[i];
+            node["Tags"][i] = Tags[i];
 
         for (int i = 0; i < OnStartActions.Count; i++)
-            generator["OnStartActions"][i] = OnStartActions[i].ToJSON();
+            node["OnStartActions"][i] = OnStartActions[i].ToJSON();
         for (int i = 0; i < OnStartConditions.Count; i++)
-            generator["OnStartConditions"][i] = OnStartConditions[i].ToJSON();
+            node["OnStartConditions"][i] = OnStartConditions[i].ToJSON();
 
-        return generator;
+        return node;
     }
 }

@@ -102,7 +102,7 @@ public class GameScene : ISaveFileCompatible
 
     public GameScene Clone()
     {
-        GameScene child = new GameScene()
+        GameScene clone = new GameScene()
         {
             Name = Name,
             Description = Description,
@@ -114,22 +114,22 @@ public class GameScene : ISaveFileCompatible
             EntrySound=EntrySound,
         };
 
-        child.Tags.AddRange(Tags);
-        child.OnStartActions.AddRange(OnStartActions);
-        for (int i = 0; i < child.OnStartActions.Count; i++)
+        clone.Tags.AddRange(Tags);
+        clone.OnStartActions.AddRange(OnStartActions);
+        for (int i = 0; i < clone.OnStartActions.Count; i++)
         {
-            child.OnStartActions[i] = child.OnStartActions[i].Clone();
+            clone.OnStartActions[i] = clone.OnStartActions[i].Clone();
         }
 
-        child.FontIndex = FontIndex;
-        child.FontColor = FontColor;
-        child.FontSize = FontSize;
-        child.NextSceneName = NextSceneName;
+        clone.FontIndex = FontIndex;
+        clone.FontColor = FontColor;
+        clone.FontSize = FontSize;
+        clone.NextSceneName = NextSceneName;
 
-        child.OffsetX = OffsetX;
-        child.OffsetY = OffsetY;
+        clone.OffsetX = OffsetX;
+        clone.OffsetY = OffsetY;
 
-        return child;
+        return clone;
     }
 
     #region SAVE CLASS IMPLEMENTATION

@@ -12,11 +12,11 @@ public class ListObjectGameConditionUI : ListObjectBaseUI
     public GameCondition CurrentCondition;
     [SerializeField] Image ActionIcon;
 
-    public void SetInfo(GameCondition action, Action<ListObjectBaseUI> onSelect)
+    public void SetInfo(GameCondition condition, Action<ListObjectBaseUI> onSelect)
     {
-        CurrentCondition = action;
+        CurrentCondition = condition;
         // An empty IconName falls back to the shared empty icon instead of loading a sprite.
-        ActionIcon.sprite = string.IsNullOrEmpty(action.IconName) ? CORE.Instance.EmptyIcon : ResourcesLoader.Instance.GetSprite(action.IconName);
+        ActionIcon.sprite = string.IsNullOrEmpty(condition.IconName) ? CORE.Instance.EmptyIcon : ResourcesLoader.Instance.GetSprite(condition.IconName);
         SetInfo(CurrentCondition.Name, onSelect);
     }
 }

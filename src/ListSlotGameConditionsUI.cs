@@ -55,8 +55,8 @@ public class ListSlotGameConditionsUI : ListSlotBaseUI
     public override void CreateNew()
     {
         PickGameConditionWindowUI.Instance.Show((pickedCondition) => {
-            GameConditionEditorUI.Instance.Show(pickedCondition, (finalAction) => {
-                GenerateElement(finalAction);
+            GameConditionEditorUI.Instance.Show(pickedCondition, (finalCondition) => {
+                GenerateElement(finalCondition);
                 OnChange?.Invoke();
             });
         }, "Create a new Game Condition:");
@@ -69,7 +69,7 @@ public class ListSlotGameConditionsUI : ListSlotBaseUI
         if (CurrentObjectSelected.GetComponent<ListObjectGameConditionUI>() == null) { return; }
         // The editor receives the row's stored condition. The callback only raises OnChange, so
         // the row keeps the label and icon it already had.
-        GameConditionEditorUI.Instance.Show(CurrentObjectSelected.GetComponent<ListObjectGameConditionUI>().CurrentCondition, (action) => { OnChange?.Invoke(); });
+        GameConditionEditorUI.Instance.Show(CurrentObjectSelected.GetComponent<ListObjectGameConditionUI>().CurrentCondition, (condition) => { OnChange?.Invoke(); });
         base.ModifySelected();
     }
 }

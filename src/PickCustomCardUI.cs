@@ -67,10 +67,10 @@ public class PickCustomCardUI : PickerBaseUI
         CardEditor.Instance.Show(null,
         (Card card)=>
         {
-            string jSON=card.ToJSON().ToString();
+            string json=card.ToJSON().ToString();
             // The file is named after the card, so a new card with an existing name overwrites
             // that file.
-            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//Cards//"+card.Name+".json",jSON);
+            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//Cards//"+card.Name+".json",json);
             Show(OnPick,Label.text);
             Reload();
         }
@@ -87,10 +87,10 @@ public class PickCustomCardUI : PickerBaseUI
         CardEditor.Instance.Show(((CustomCardDisplayUI)CurrentSelected).CurrentCard,
         (Card card)=>
         {
-            string jSON=card.ToJSON().ToString();
+            string json=card.ToJSON().ToString();
             // The new file is written first and the old one is deleted only when the name changed,
             // so a failed write loses nothing and a renamed card leaves no stale copy.
-            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//Cards//"+card.Name+".json",jSON);
+            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//Cards//"+card.Name+".json",json);
             if (previousName!=card.Name)
             {
                 File.Delete(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//Cards//"+previousName+".json");

@@ -72,10 +72,10 @@ public class PickCustomScenarioUI : PickerBaseUI
         ScenarioEditor.Instance.Show(null,
         (Scenario scenario)=>
         {
-            string jSON=scenario.ToJSON().ToString();
+            string json=scenario.ToJSON().ToString();
             // The file is named after the scenario, so an existing scenario with the same name is
             // overwritten.
-            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+scenario.Name+".json",jSON);
+            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+scenario.Name+".json",json);
             Show(OnPick,Label.text);
             Reload();
         }
@@ -108,10 +108,10 @@ public class PickCustomScenarioUI : PickerBaseUI
         ScenarioEditor.Instance.Show(((CustomScenarioDisplayUI)CurrentSelected).CurrentScenario,
         (Scenario scenario)=>
         {
-            string jSON=scenario.ToJSON().ToString();
+            string json=scenario.ToJSON().ToString();
             // The new file is written first and the old one is deleted only when the name changed,
             // so a failed write loses nothing and a rename leaves no stale file.
-            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+scenario.Name+".json",jSON);
+            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+scenario.Name+".json",json);
             if (previousName!=scenario.Name)
             {
                 File.Delete(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+previousName+".json");

@@ -65,10 +65,10 @@ public class PickCustomSceneUI : PickerBaseUI
         GameSceneEditor.Instance.Show(null,
         (GameScene gameScene)=>
         {
-            string jSON=gameScene.ToJSON().ToString();
+            string json=gameScene.ToJSON().ToString();
             // The file is named after the scene, so a scene with an existing name overwrites that
             // file.
-            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+gameScene.Name+".json",jSON);
+            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+gameScene.Name+".json",json);
             Show(OnPick,Label.text);
             Reload();
         }
@@ -85,10 +85,10 @@ public class PickCustomSceneUI : PickerBaseUI
         GameSceneEditor.Instance.Show(((CustomGameSceneDisplayUI)CurrentSelected).CurrentScene,
         (GameScene gameScene)=>
         {
-            string jSON=gameScene.ToJSON().ToString();
+            string json=gameScene.ToJSON().ToString();
             // The new file is written first and the old one is deleted only when the name changed,
             // so a failed write loses nothing and a rename leaves no stale file.
-            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+gameScene.Name+".json",jSON);
+            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+gameScene.Name+".json",json);
             if (previousName!=gameScene.Name)
             {
                 File.Delete(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+previousName+".json");

@@ -65,10 +65,10 @@ public class PickCustomStatWindowUI : PickerBaseUI
         GameStatEditor.Instance.Show(null,
         (GameStat gameStat)=>
         {
-            string jSON=gameStat.ToJSON().ToString();
+            string json=gameStat.ToJSON().ToString();
             // The file is named after the stat, so a stat with an existing name overwrites that
             // file.
-            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+gameStat.Name+".json",jSON);
+            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+gameStat.Name+".json",json);
             Show(OnPick,Label.text);
             Reload();
         }
@@ -85,10 +85,10 @@ public class PickCustomStatWindowUI : PickerBaseUI
         GameStatEditor.Instance.Show(((CustomGameStatDisplayUI)CurrentSelected).CurrentStat,
         (GameStat gameStat)=>
         {
-            string jSON=gameStat.ToJSON().ToString();
+            string json=gameStat.ToJSON().ToString();
             // The new file is written first and the old one is deleted only when the name changed,
             // so a failed write loses nothing and a rename leaves no stale file.
-            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+gameStat.Name+".json",jSON);
+            File.WriteAllText(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+gameStat.Name+".json",json);
             if (previousName!=gameStat.Name)
             {
                 File.Delete(Application.dataPath+"//"+ResourcesLoader.Instance.ContentFolderPath+"//"+ContentPath+"//"+previousName+".json");

@@ -83,10 +83,10 @@ public class PickEventWindowUI : PickerBaseUI
     public override void CreateNew()
     {
         base.CreateNew();
-        GameEventEditor.Instance.Show(null, (GameEvent GameEvent) =>
+        GameEventEditor.Instance.Show(null, (GameEvent gameEvent) =>
         {
-            string json = GameEvent.ToJSON().ToString();
-            File.WriteAllText(Application.dataPath + "//" + ResourcesLoader.Instance.ContentFolderPath + "//" + ContentPath + "//" + GameEvent.Name + ".json", json);
+            string json = gameEvent.ToJSON().ToString();
+            File.WriteAllText(Application.dataPath + "//" + ResourcesLoader.Instance.ContentFolderPath + "//" + ContentPath + "//" + gameEvent.Name + ".json", json);
             Show(OnPick, Label.text);
             Reload();
         });

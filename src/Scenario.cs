@@ -40,7 +40,7 @@ public class Scenario : ISaveFileCompatible
 
     public Scenario Clone()
     {
-        Scenario child=new Scenario()
+        Scenario clone=new Scenario()
         {
             Name = Name,
             Description = Description,
@@ -52,8 +52,8 @@ public class Scenario : ISaveFileCompatible
             ThemeMusic=ThemeMusic
         };
 
-        child.Tags.AddRange(Tags);
-        return child;
+        clone.Tags.AddRange(Tags);
+        return clone;
     }
 
     #region SAVE CLASS IMPLEMENTATION

@@ -51,10 +51,10 @@ public class VideoConfigUI : MonoBehaviour
     /// </summary>
     public void LoadFile()
     {
-        var path = StandaloneFileBrowser.OpenFilePanel("Select Video File:", Application.dataPath + "//" + ResourcesLoader.Instance.ContentFolderPath, "", false);
-        if (path != null && path.Length > 0)
+        var paths = StandaloneFileBrowser.OpenFilePanel("Select Video File:", Application.dataPath + "//" + ResourcesLoader.Instance.ContentFolderPath, "", false);
+        if (paths != null && paths.Length > 0)
         {
-            PathField.text = path[0];
+            PathField.text = paths[0];
         }
     }
 }

@@ -22,9 +22,9 @@ public class VideoSlotUI : MonoBehaviour, IPointerClickHandler
         RefreshUI();
     }
 
-    public void SetInfo(VideoInstance clip)
+    public void SetInfo(VideoInstance videoInstance)
     {
-        CurrentInstance = clip;
+        CurrentInstance = videoInstance;
         RefreshUI();
     }
 
