@@ -136,7 +136,7 @@ public class CORE : MonoBehaviour
         while (container.childCount > 0)
         {
             container.GetChild(0).gameObject.SetActive(false);
-            container.GetChild(0).transform.SetParent(null);
+            container.GetChild(0).SetParent(null);
         }
     }
 }

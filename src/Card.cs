@@ -42,9 +42,8 @@ public class Card : ISaveFileCompatible {
         if (!int.TryParse(node["FontSize"].Value, out FontSize)) {
             FontSize = 18;
         }
-        Color temp;
-        if (ColorUtility.TryParseHtmlString(node["FontColor"].Value, out temp)) {
-            FontColor = temp;
+        if (ColorUtility.TryParseHtmlString(node["FontColor"].Value, out Color fontColor)) {
+            FontColor = fontColor;
         }
         OnUseActions.Clear();
         for (int i = 0; i < node["OnUseActions"].Count; i++) {

@@ -46,7 +46,6 @@ public class ContentPlayer : MonoBehaviour
         string miscFilePath = Application.dataPath + "//" + ResourcesLoader.Instance.ContentFolderPath + "//Misc/MiscData.json";
         if (File.Exists(miscFilePath))
         {
-            var jsonFileData = File.ReadAllBytes(miscFilePath);
             string myJsonString = File.ReadAllText(miscFilePath);
             var misc = new GameMiscData();
             misc.FromJSON(JSON.Parse(myJsonString));

@@ -17,7 +17,7 @@ public class FontSizeSelectorUI : MonoBehaviour
 
         SizeInput.text = SelectedSize.ToString();
 
-        FontLabel.fontSize = (float)SelectedSize;
+        FontLabel.fontSize = SelectedSize;
 
         OnChange = onChange;
     }
@@ -30,7 +30,7 @@ public class FontSizeSelectorUI : MonoBehaviour
         {
             SelectedSize = newSize;
 
-            FontLabel.fontSize = (float)SelectedSize;
+            FontLabel.fontSize = SelectedSize;
 
             OnChange?.Invoke();
         }

@@ -22,7 +22,7 @@ public class GAExecuteEvent : GameAction
             List<Action<Action>> list = new();
 
 
-            list.Add(new Action<Action>((Action onComplete) =>
+            list.Add((Action onComplete) =>
             {
                 PickEventWindowUI.Instance.Show((GameEvent gEvent) =>
                 {
@@ -34,7 +34,7 @@ public class GAExecuteEvent : GameAction
 
                     onComplete?.Invoke();
                 }, "Pick a Game Event:");
-            }));
+            });
 
             return list;
         }

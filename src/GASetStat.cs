@@ -22,7 +22,7 @@ public class GASetStat : GameAction
             List<Action<Action>> list = new();
 
 
-            list.Add(new Action<Action>((onComplete) =>
+            list.Add((onComplete) =>
             {
                 PickCustomStatWindowUI.Instance.Show((GameStat stat) =>
                 {
@@ -32,7 +32,7 @@ public class GASetStat : GameAction
                     ParamValues[0] = stat == null ? "" : stat.Name;
                     onComplete?.Invoke();
                 }, "Pick a custom Stat:");
-            }));
+            });
 
             return list;
         }

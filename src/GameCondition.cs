@@ -94,7 +94,7 @@ public class GCHasStatAbove : GameCondition
             List<Action<Action>> list = new();
 
 
-            list.Add(new Action<Action>((Action onComplete) =>
+            list.Add((Action onComplete) =>
             {
                 PickCustomStatWindowUI.Instance.Show((GameStat stat) =>
                 {
@@ -104,7 +104,7 @@ public class GCHasStatAbove : GameCondition
                     ParamValues[0] = stat == null ? "" : stat.Name;
                     onComplete?.Invoke();
                 }, "Pick a custom Stat:");
-            }));
+            });
 
             return list;
         }
@@ -139,7 +139,7 @@ public class GCHasStatEquals : GameCondition
             List<Action<Action>> list = new();
 
 
-            list.Add(new Action<Action>((onComplete) =>
+            list.Add((onComplete) =>
             {
                 PickCustomStatWindowUI.Instance.Show((stat) =>
                 {
@@ -149,7 +149,7 @@ public class GCHasStatEquals : GameCondition
                     ParamValues[0] = stat == null ? "" : stat.Name;
                     onComplete?.Invoke();
                 }, "Pick a custom Stat:");
-            }));
+            });
 
             return list;
         }
@@ -184,7 +184,7 @@ public class GCHasStatBelow : GameCondition
             List<Action<Action>> list = new();
 
 
-            list.Add(new Action<Action>((Action onComplete) =>
+            list.Add((Action onComplete) =>
             {
                 PickCustomStatWindowUI.Instance.Show((GameStat stat) =>
                 {
@@ -195,7 +195,7 @@ public class GCHasStatBelow : GameCondition
 
                     onComplete?.Invoke();
                 }, "Pick a custom Stat:");
-            }));
+            });
 
             return list;
         }
@@ -266,7 +266,7 @@ public class GCIsCardInStash : GameCondition
             List<Action<Action>> list = new();
 
 
-            list.Add(new Action<Action>((Action onComplete) =>
+            list.Add((Action onComplete) =>
             {
                 PickCustomCardUI.Instance.Show((Card card) =>
                 {
@@ -276,7 +276,7 @@ public class GCIsCardInStash : GameCondition
                     ParamValues[0] = card == null ? "" : card.Name;
                     onComplete?.Invoke();
                 }, "Pick a custom card:");
-            }));
+            });
 
             return list;
         }
@@ -309,7 +309,7 @@ public class GCIsCardInHand : GameCondition
             List<Action<Action>> list = new();
 
 
-            list.Add(new Action<Action>((Action onComplete) =>
+            list.Add((Action onComplete) =>
             {
                 PickCustomCardUI.Instance.Show((Card card) =>
                 {
@@ -319,7 +319,7 @@ public class GCIsCardInHand : GameCondition
                     ParamValues[0] = card == null ? "" : card.Name;
                     onComplete?.Invoke();
                 }, "Pick a custom card:");
-            }));
+            });
 
             return list;
         }

@@ -158,11 +158,11 @@ public class GameMiscEditor : InternalEditorBase
 
         CreditsField.textComponent.color = DescriptionField.textComponent.color;
 
-        DescriptionField.textComponent.fontSize = (float)CurrentData.FontSize;
+        DescriptionField.textComponent.fontSize = CurrentData.FontSize;
 
-        NameLabel.fontSize = (float)CurrentData.FontSize;
+        NameLabel.fontSize = CurrentData.FontSize;
 
-        CreditsField.textComponent.fontSize = (float)CurrentData.FontSize;
+        CreditsField.textComponent.fontSize = CurrentData.FontSize;
     }
 
     public override void Confirm()

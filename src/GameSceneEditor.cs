@@ -136,7 +136,7 @@ public class GameSceneEditor : InternalEditorBase
 
         DescriptionField.textComponent.color = CurrentScene.FontColor;
 
-        DescriptionField.textComponent.fontSize = (float)CurrentScene.FontSize;
+        DescriptionField.textComponent.fontSize = CurrentScene.FontSize;
 
         float offsetX = 0;
         float.TryParse(OffsetXField.text, out offsetX);

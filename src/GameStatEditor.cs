@@ -91,9 +91,9 @@ public class GameStatEditor : InternalEditorBase
 
         NameLabel.color = DescriptionField.textComponent.color;
 
-        DescriptionField.textComponent.fontSize = (float)CurrentStat.FontSize;
+        DescriptionField.textComponent.fontSize = CurrentStat.FontSize;
 
-        NameLabel.fontSize = (float)CurrentStat.FontSize;
+        NameLabel.fontSize = CurrentStat.FontSize;
     }
 
     public override void Confirm()

@@ -23,10 +23,10 @@ public class HandUI : MonoBehaviour
     {
         for (int i=0;i<Container.childCount;i++)
         {
-            Transform cardTransform=Container.GetChild(i).transform;
+            Transform cardTransform=Container.GetChild(i);
             // This is the card's position along the fan, from 0 to 1, at the middle of its share.
             // With four cards the rates are 0.125, 0.375, 0.625 and 0.875; a lone card sits at 0.5.
-            float childRate=(float)i/(float)Container.childCount+(0.5f/Container.childCount);
+            float childRate=(float)i/Container.childCount+(0.5f/Container.childCount);
             Vector3 targetPosition=Vector3.Lerp(leftBorder.position,new Vector3(rightBorder.position.x,leftBorder.position.y,leftBorder.position.z),childRate);
             if(childRate<0.5f)
             {
@@ -40,8 +40,8 @@ public class HandUI : MonoBehaviour
             }
             // Each frame covers a fraction of the remaining distance, so cards ease into place
             // instead of snapping. Rotation runs from 30 to -30 degrees across the fan.
-            cardTransform.position=Vector3.Lerp(cardTransform.transform.position,targetPosition,Time.deltaTime*InterpolationSpeed);
-            cardTransform.rotation=Quaternion.Lerp(cardTransform.transform.rotation,Quaternion.Euler(0,0,Mathf.Lerp(30,-30,childRate)),Time.deltaTime*InterpolationSpeed);
+            cardTransform.position=Vector3.Lerp(cardTransform.position,targetPosition,Time.deltaTime*InterpolationSpeed);
+            cardTransform.rotation=Quaternion.Lerp(cardTransform.rotation,Quaternion.Euler(0,0,Mathf.Lerp(30,-30,childRate)),Time.deltaTime*InterpolationSpeed);
         }
         Vector3 MousePosition=Camera.main.ScreenToWorldPoint(Input.mousePosition);
         IsMouseOnHand=HandBounds.Contains(MousePosition);
@@ -57,7 +57,7 @@ public class HandUI : MonoBehaviour
         GeneratedCard.transform.SetParent(Container,false);
         GeneratedCard.transform.localScale=Vector3.one;
         // New cards start at the container's origin and slide out to their slot in the fan.
-        GeneratedCard.transform.position=Container.transform.position;
+        GeneratedCard.transform.position=Container.position;
         // The slot gets a clone, not the caller's card.
         GeneratedCard.SetInfo(card.Clone());
         AudioControl.Instance.Play(ContentPlayer.MiscData.CardDrawSound);

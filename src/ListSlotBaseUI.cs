@@ -40,8 +40,7 @@ public class ListSlotBaseUI : MonoBehaviour
         CORE.ClearContainer(Container);
         for (int i = 0; i < elements.Count; i++)
         {
-            var element = elements[i];
-            GenerateElement(element);
+            GenerateElement(elements[i]);
         }
     }
 

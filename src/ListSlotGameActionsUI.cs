@@ -36,8 +36,7 @@ public class ListSlotGameActionsUI:ListSlotBaseUI
         CORE.ClearContainer(Container);
         for (int i = 0; i < elements.Count; i++)
         {
-            var element = elements[i];
-            GenerateElement(element);
+            GenerateElement(elements[i]);
         }
     }
 

@@ -203,7 +203,7 @@ public class PickerBaseUI : MonoBehaviour
         PickerLayout.spacing = new Vector2(10 * ZoomLevel, 10 * ZoomLevel);
         for (int i = 0; i < Container.childCount; i++)
         {
-            Container.GetChild(i).transform.localScale = Vector3.one + Vector3.one * ZoomLevel / 5.0f;
+            Container.GetChild(i).localScale = Vector3.one + Vector3.one * ZoomLevel / 5.0f;
         }
     }
 
@@ -262,10 +262,8 @@ public class PickerBaseUI : MonoBehaviour
         TextInputWindowUI.Instance.Show((string newName) => {
 
             string newPath = Application.dataPath + "//" + ResourcesLoader.Instance.ContentFolderPath + "//" + ContentPath + "//" + newName + ".json";
-            JSONNode newContent = new JSONClass();
-
             // If the old file is gone, the content is read from the new path instead.
-            newContent = JSON.Parse(File.Exists(oldPath) ? File.ReadAllText(oldPath) : File.ReadAllText(newPath));
+            JSONNode newContent = JSON.Parse(File.Exists(oldPath) ? File.ReadAllText(oldPath) : File.ReadAllText(newPath));
             newContent["Name"] = newName;
 
             WarningWindowUI.Instance.Show("Rename " + CurrentSelected.Name + " to " + newName + "? (This may break references around the game)", () =>
@@ -308,7 +306,7 @@ public class PickerBaseUI : MonoBehaviour
         while (Container.childCount > 0)
         {
             Container.GetChild(0).gameObject.SetActive(false);
-            Container.GetChild(0).transform.SetParent(null);
+            Container.GetChild(0).SetParent(null);
         }
     }
 }
