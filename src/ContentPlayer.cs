@@ -53,7 +53,7 @@ public class ContentPlayer : MonoBehaviour
         }
         else
         {
-            // After this warning, null is returned. Choosing Skip leaves MiscData null.
+            // After this warning, null is returned. Closing the window leaves MiscData null.
             WarningWindowUI.Instance.Show("Corrupt Data! (NO MISC FILE IN PATH: " +miscFilePath, ()=> { Application.Quit(); },"Quit Game",null,"Skip",true);
         }
         return null;

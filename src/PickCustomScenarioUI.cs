@@ -61,8 +61,8 @@ public class PickCustomScenarioUI : PickerBaseUI
         {
             return;
         }
-        // Here base.Confirm runs before the callback. The scene, sound and stat-less pickers
-        // differ in order, so check each before changing.
+        // Here base.Confirm runs before the callback, the reverse of the scene, event, sound and
+        // image pickers.
         base.Confirm();
         OnPick?.Invoke(((CustomScenarioDisplayUI)CurrentSelected).CurrentScenario);
     }

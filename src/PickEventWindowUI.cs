@@ -93,8 +93,8 @@ public class PickEventWindowUI : PickerBaseUI
     }
 
     /// <summary>
-    /// The file under the previous name is deleted before the edited event is written. An unchanged
-    /// name therefore just rewrites the same file.
+    /// The edited event is written first, and the file under the previous name is deleted only when
+    /// the name changed.
     /// </summary>
     public override void EditSelected()
     {
